@@ -22,8 +22,8 @@ namespace BinObjCleaner
                 {
                     if (directory.Name.ToLower().Equals("bin") || directory.Name.ToLower().Equals("obj"))
                     {
-                        var debugFolder = directory.EnumerateDirectories("debug", SearchOption.AllDirectories);
-                        var releaseFolder = directory.EnumerateDirectories("release", SearchOption.AllDirectories);
+                        var debugFolder = directory.EnumerateDirectories("debug", new EnumerationOptions { RecurseSubdirectories = true, MatchCasing = MatchCasing.CaseInsensitive, IgnoreInaccessible = false, AttributesToSkip = 0 });
+                        var releaseFolder = directory.EnumerateDirectories("release", new EnumerationOptions { RecurseSubdirectories = true, MatchCasing = MatchCasing.CaseInsensitive, IgnoreInaccessible = false, AttributesToSkip = 0 });
                         if (debugFolder.Count() > 0 || releaseFolder.Count() > 0)
                         {
                             Console.WriteLine("Deleting " + directory.FullName);
