@@ -36,7 +36,7 @@ namespace BinObjCleaner
                     }
 
                 }
-                catch (UnauthorizedAccessException uex)
+                catch (UnauthorizedAccessException)
                 {
                     Console.WriteLine("Access Denied: " + directory.FullName);
                 }
