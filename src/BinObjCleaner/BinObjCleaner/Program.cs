@@ -22,8 +22,9 @@ namespace BinObjCleaner
                 {
                     if (directory.Name.ToLower().Equals("bin") || directory.Name.ToLower().Equals("obj"))
                     {
-                        var debugFolders = directory.EnumerateDirectories("debug", new EnumerationOptions { RecurseSubdirectories = true, MatchCasing = MatchCasing.CaseInsensitive, IgnoreInaccessible = false, AttributesToSkip = 0 });
-                        var releaseFolders = directory.EnumerateDirectories("release", new EnumerationOptions { RecurseSubdirectories = true, MatchCasing = MatchCasing.CaseInsensitive, IgnoreInaccessible = false, AttributesToSkip = 0 });
+                        var options = new EnumerationOptions { RecurseSubdirectories = true, MatchCasing = MatchCasing.CaseInsensitive, IgnoreInaccessible = false, AttributesToSkip = 0 };
+                        var debugFolders = directory.EnumerateDirectories("debug", options);
+                        var releaseFolders = directory.EnumerateDirectories("release", options);
                         if (debugFolders.Count() > 0 || releaseFolders.Count() > 0)
                         {
                             Console.WriteLine("Deleting " + directory.FullName);
